@@ -40,6 +40,9 @@ namespace Net4ToNet2Adapter
         {
             Stopwatch watch = new Stopwatch();
             bwritetracefiles = Ini.Read("PARAM", "ADRTEST", @"c:\VEGA5\cnda.ini") == "1";
+            string adrurl = Ini.Read("PARAM", "ADRURL", @"c:\VEGA5\cnda.ini"), adrurlqualif = Ini.Read("PARAM", "ADRURLQUALIF", @"c:\VEGA5\cnda.ini");
+            if (adrurl != "") CONST_SERVER_URL = adrurl;
+            if (adrurlqualif != "") CONST_SERVER_URL_DEBUG = adrurlqualif;
             _logger = new Logger(bwritetracefiles);
             _logger.Log("AssertionFactory.LecteursGalss = in CPSManagerAdapter constructor");
             watch.Reset();

@@ -21,4 +21,62 @@ namespace Net4ToNet2Adapter.ServiceADRi {
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         acquerirLesDroitsResponse acquerirLesDroits(acquerirLesDroitsRequest request);
     }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class acquerirLesDroitsRequest {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd")]
+        public SecurityHeaderType Security;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="urn:siram:lps:ctxlps")]
+        public ContexteLPS ContexteLPS;
+        
+        public AttributedURIType To;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="urn:siram:bam:ctxbam")]
+        public ContexteBAM ContexteBAM;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="urn:ir:se_req_adr", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="urn:ir:se_req_adr")]
+        public Requete_SE_REQ_ADR Requete;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class acquerirLesDroitsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="urn:ir:se_info_adr", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="urn:ir:se_info_adr")]
+        public Reponse_SE_INFO_ADR Reponse;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public partial class ADRServicePortTypeClient : System.ServiceModel.ClientBase<ADRServicePortType>, ADRServicePortType {
+        
+        public ADRServicePortTypeClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(binding, remoteAddress) {
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        acquerirLesDroitsResponse ADRServicePortType.acquerirLesDroits(acquerirLesDroitsRequest request) {
+            return base.Channel.acquerirLesDroits(request);
+        }
+        
+        public Reponse_SE_INFO_ADR acquerirLesDroits(SecurityHeaderType Security, ContexteLPS ContexteLPS, AttributedURIType To, ContexteBAM ContexteBAM, Requete_SE_REQ_ADR Requete) {
+            acquerirLesDroitsRequest inValue = new acquerirLesDroitsRequest();
+            inValue.Security = Security;
+            inValue.ContexteLPS = ContexteLPS;
+            inValue.To = To;
+            inValue.ContexteBAM = ContexteBAM;
+            inValue.Requete = Requete;
+            acquerirLesDroitsResponse retVal = ((ADRServicePortType)(this)).acquerirLesDroits(inValue);
+            return retVal.Reponse;
+        }
+    }
 }
