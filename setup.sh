@@ -8,7 +8,7 @@ if ! dpkg -s mono-devel libmono-system-servicemodel-web4.0-cil >/dev/null 2>&1; 
 fi
 if [ ! -f .certs/cert.pem ]; then
     mkdir -p .certs
-    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost/OU=$(date +%s%N)" -addext subjectAltName=DNS:localhost \
         -keyout .certs/key.pem -out .certs/cert.pem
 fi
 cert-sync --user .certs/cert.pem
