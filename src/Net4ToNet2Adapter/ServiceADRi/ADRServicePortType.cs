@@ -34,6 +34,7 @@ namespace Net4ToNet2Adapter.ServiceADRi {
         [System.ServiceModel.MessageHeaderAttribute(Namespace="urn:siram:lps:ctxlps")]
         public ContexteLPS ContexteLPS;
         
+        // wsa:To est l'en-tête de WCF : sous Mono, un second en-tête To fait échouer l'envoi
         public AttributedURIType To;
         
         [System.ServiceModel.MessageHeaderAttribute(Namespace="urn:siram:bam:ctxbam")]
