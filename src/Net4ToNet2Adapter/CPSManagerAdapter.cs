@@ -192,7 +192,7 @@ namespace Net4ToNet2Adapter
             _logger.Log("\n AttributeStatementPS added");
 
             // appel de l'ADRi si la requête ADR et les numéros d'agrément sont renseignés
-            if (!String.IsNullOrWhiteSpace(ADR_Request.Trim()) && !String.IsNullOrWhiteSpace(numagrereel.Trim()) && !String.IsNullOrWhiteSpace(numagretest.Trim()))
+            if (!String.IsNullOrWhiteSpace(ADR_Request?.Trim()) && !String.IsNullOrWhiteSpace(numagrereel?.Trim()) && !String.IsNullOrWhiteSpace(numagretest?.Trim()))
             {
                 _logger.Log(String.Format(" ADRDirectCall sPSIDNatCPS : {0}, sAssertPSNat : {1}, sAssertPSIDFact :{2}", sPSIDNatCPS, sAssertPSNat, sAssertPSIDFact));
                 watch.Reset();
@@ -215,7 +215,7 @@ namespace Net4ToNet2Adapter
             }
 
             // création de l'assertion PS normale
-            if (!String.IsNullOrEmpty(psCPSToUse.CodePorteur.Trim()))
+            if (!String.IsNullOrEmpty(psCPSToUse.CodePorteur?.Trim()))
             {
                 _logger.Log(String.Format(" Création de l'assertion PS signée, CodePorteur :{0}, ADR_Request : {1}, numagrereel : {2}, numagretest :{3}", "****", ADR_Request, numagrereel, numagretest));
                 watch.Reset();
@@ -300,7 +300,7 @@ namespace Net4ToNet2Adapter
                 Reponse_SE_INFO_ADR reponse = proxy.acquerirLesDroits(securityHeaderType, cTXLPS, aTTRURI, cTXBAM, rEQSEREQADR);
                 watch.Stop();
                 _logger.Log(String.Format(" ADR.acquerirLesDroits execution time :{0}", watch.ElapsedMilliseconds.ToString()));
-                _logger.Log(String.Format(" reponse.BeneficiaireDeSoins.Prenom : {0}", reponse.BeneficiaireDeSoins.Prenom));
+                _logger.Log(String.Format(" reponse.BeneficiaireDeSoins.Prenom : {0}", reponse.BeneficiaireDeSoins?.Prenom));
                 return inspector.ResponseMessage;
             }
             catch (AssertionException ex)

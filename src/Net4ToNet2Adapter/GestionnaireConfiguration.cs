@@ -202,7 +202,8 @@ namespace Net4ToNet2Adapter
                     {
                         _logger?.Log("Binding found!");
                         newBinding = GetBinding(element);
-                        element.ApplyConfiguration(newBinding);
+                        if (newBinding != null)
+                            element.ApplyConfiguration(newBinding);
                         break;
                     }
                 }

@@ -3,7 +3,8 @@
 //   AdrServer <port> <certificat.pem> <clé.pem> <beneficiaires.txt>
 // Pour chaque POST : une requête sans assertion SAML 2.0 dans son en-tête wsse:Security reçoit un défaut SOAP 1.2 ;
 // sinon le NIR de la Requete (urn:ir:se_req_adr) est cherché dans le fichier des bénéficiaires
-// (NIR;Nom;Prenom;DateNaissance;Droits) : connu, la Reponse (urn:ir:se_info_adr) porte son BeneficiaireDeSoins ;
+// (NIR;Nom;Prenom;DateNaissance;Droits) : connu, la Reponse (urn:ir:se_info_adr) porte son BeneficiaireDeSoins
+// (une ligne qui ne donne que le NIR : Reponse sans BeneficiaireDeSoins) ;
 // inconnu, un défaut SOAP 1.2 dont le détail porte un code.
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
@@ -33,7 +34,7 @@ app.MapPost("/{**chemin}", async (HttpContext contexte) =>
     else if (!beneficiaires.TryGetValue(nir, out string[] b))
         corps = Defaut("ADR_NIR_INCONNU", "Bénéficiaire inconnu pour le NIR " + nir);
     else
-        corps = new XElement(rep + "Reponse", new XElement(rep + "BeneficiaireDeSoins",
+        corps = new XElement(rep + "Reponse", b.Length == 1 ? null : new XElement(rep + "BeneficiaireDeSoins",
             new XElement(rep + "Nir", b[0]), new XElement(rep + "Nom", b[1]), new XElement(rep + "Prenom", b[2]),
             new XElement(rep + "DateNaissance", b[3]), new XElement(rep + "Droits", b[4])));
 

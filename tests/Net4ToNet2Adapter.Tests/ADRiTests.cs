@@ -61,6 +61,7 @@ namespace Net4ToNet2Adapter.Tests
         {
             string reponse = Appel(Adapter(SansServeur, Serveur), "2468", requete: requete);
             Assert.Contains("<Prenom>Lucien</Prenom>", reponse);
+            Assert.Contains("<Reponse xmlns=\"urn:ir:se_info_adr\"", Appel(Adapter(SansServeur, Serveur), "2468", requete: requete.Replace("185077512345612", "178016912345623")));
         }
 
         [Fact]
@@ -72,6 +73,7 @@ namespace Net4ToNet2Adapter.Tests
             adapter = Adapter(SansServeur, Serveur);
             Assert.Equal(EnMaintenance, Appel(adapter, "1111", requete: requete));
             Assert.StartsWith("<Assertion xmlns", Appel(adapter, "2468", requete: requete, numAgreTest: ""));
+            Assert.StartsWith("<Assertion xmlns", Appel(adapter, "2468", requete: requete, numAgreTest: null));
         }
     }
 }

@@ -46,6 +46,7 @@ namespace Net4ToNet2Adapter.Tests
             Assert.StartsWith("<Assertion xmlns", assertion);
             Assert.Contains(">899700000001<", assertion);
             Assert.Contains(">IDFACT42<", assertion);
+            Assert.StartsWith("<Assertion xmlns", Appel(new CPSManagerAdapter(), "2468", requete: null));
         }
 
         [Fact]
@@ -53,6 +54,7 @@ namespace Net4ToNet2Adapter.Tests
         {
             CPSManagerAdapter adapter = new CPSManagerAdapter();
             Assert.Equal("ERREUR_ASSERTIONPS", Appel(adapter, ""));
+            Assert.Equal("ERREUR_ASSERTIONPS", Appel(adapter, null));
             Assert.Equal("", Appel(adapter, "2468", idNat: "899799999999"));
             Assert.Equal("", Appel(adapter, "1111"));
             File.WriteAllText(Lecteurs, "Lecteur3;899700000001;DOCTEUR TEST;0001;2468;1\n");

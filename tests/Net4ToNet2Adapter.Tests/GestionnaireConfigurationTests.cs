@@ -20,6 +20,11 @@ namespace Net4ToNet2Adapter.Tests
         {
             Assert.IsType<BasicHttpBinding>(new GestionnaireConfiguration()._fgch_GetBinding("Inconnue"));
             Assert.IsType<BasicHttpBinding>(new GestionnaireConfiguration(Path.GetFullPath("absent.dll"))._fgch_GetBinding("ADRPortBinding"));
+            string dll = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.dll");
+            File.WriteAllText(dll, "");
+            File.WriteAllText(dll + ".config", "<configuration><system.serviceModel><bindings><webHttpBinding><binding name=\"ADRPortBinding\" />"
+                + "</webHttpBinding></bindings></system.serviceModel></configuration>");
+            Assert.IsType<BasicHttpBinding>(new GestionnaireConfiguration(dll)._fgch_GetBinding("ADRPortBinding"));
         }
 
         [Fact]
