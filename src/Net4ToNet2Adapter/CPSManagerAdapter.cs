@@ -310,8 +310,7 @@ namespace Net4ToNet2Adapter
             }
             catch (Exception ex)
             {
-                FaultException fault;
-                if ((fault = ex as FaultException) != null)
+                if (ex is FaultException fault)
                 {
                     _logger.Log(String.Format("SOAP EXECPTION ADR.acquerirLesDroits :{0}, inspector.ResponseMessage :{1}", fault.Message, inspector.ResponseMessage));
                     return inspector.ResponseMessage;
